@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class CrashControl : MonoBehaviour {
+		// Game Settings Object
+		private GameSettings GS;
+		public AudioClip impact;
+		private bool adPer = true;
+
+		void Awake(){
+				GS = GameObject.Find ("GameSettings").GetComponent<GameSettings> ();
+		}
+		// send message level failed function
+		void OnCollisionEnter (Collision other) {
+				if(other.gameObject.tag == "crashedItem"){
+						audio.PlayOneShot(impact, 0.7F);
+						if(adPer)
+						{
+							adPer = false;
+				GS.fnc_LevelFailed ();
+						}
+				}
+		}
+}

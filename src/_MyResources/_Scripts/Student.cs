@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Student : MonoBehaviour {
+
+	void OnTriggerStay(Collider other)
+	{
+		if (other.transform.root.tag == "Car") {						
+			Destroy (gameObject);
+		}
+	}
+}

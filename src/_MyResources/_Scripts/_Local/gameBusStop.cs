@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class gameBusStop : MonoBehaviour {
+
+
+		public bool firstStop, secondStop;
+		public GameObject cars;
+		public GameObject ParentGameObj;
+		int count;
+		public GameObject [] _gui;
+		public GameObject [] _anim;
+		public bool isStartAnim = false;
+
+		public int cars1;
+		public int cars2;
+		void Start(){
+				
+				_anim[0].SetActive(false);
+				_anim[1].SetActive(false);
+		}
+
+		void Update(){
+				if(!cars){
+						cars = GameObject.FindWithTag("Car");
+				}
+						
+				if(isStartAnim){
+						if(!_anim[count].animation.isPlaying){
+								StopAnim();
+								cars.rigidbody.constraints = RigidbodyConstraints.None;
+						}
+						
+				}
+		}
+
+		public void StartAnim(){
+
+				if(firstStop && !secondStop){
+						count = 0;	
+				}else if(secondStop){
+						count = 1;
+				}
+
+				for(int i = 0; i < _gui.Length; i++){
+						_gui[i].SetActive(false);
+				}
+				_anim[count].SetActive(true);
+				isStartAnim = true;
+				cars.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
+		}
+
+		public void StopAnim(){
+				if(firstStop && !secondStop){
+						count = 0;	
+				}else if(secondStop){
+						count = 1;
+				}
+
+				for(int i = 0; i < _gui.Length; i++){
+						_gui[i].SetActive(true);
+				}
+				
+				_anim[count].SetActive(false);
+				Destroy(ParentGameObj);
+		}
+		
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+#pragma warning disable 0618
+
+public class DurationClose : MonoBehaviour
+{
+	public bool Duration = false;
+	float TempTime;
+	public float WaitTime=5;
+	
+	public void Start ()
+	{
+		TempTime = Time.deltaTime + WaitTime;
+		
+		Time.timeScale = 0.00001f;
+	}
+	
+	void Update ()
+	{
+		if(Duration)
+		{	
+			if( (TempTime-Time.deltaTime) <= 0 && gameObject != null)
+			{
+				gameObject.SetActive(false);
+			}
+		}	
+	}
+	
+	public void Close ()
+	{
+		if(gameObject != null)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+	
+	void OnDisable ()
+	{
+		Time.timeScale = 1;
+	}
+}
