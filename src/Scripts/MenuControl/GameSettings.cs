@@ -252,7 +252,7 @@ public class GameSettings : MonoBehaviour
 			AudioListener.pause = true;
 			Time.timeScale = 0.00000001f;
 			GUI_object.SetActive (false);	
-		UI_pause.SetActive(true);
+		UI_Pause.SetActive(true);
 			GameObject.Find ("AdChartboost").GetComponent<AdChartboost> ().ShowBanner ();
 	}
 
