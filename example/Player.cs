@@ -47,8 +47,9 @@ public static class Player
 			Host.Press (key);
 			Step ();
 		} else if (w.Length == 5 && w [0] == "move" && float.TryParse (w [2], out p [0]) && float.TryParse (w [3], out p [1]) && float.TryParse (w [4], out p [2])) {
-			if (Found (w [1])) {
-				GameObject.Find (w [1]).transform.position = new Vector3 (p [0], p [1], p [2]);
+			GameObject g = Found (w [1]);
+			if (g) {
+				g.transform.position = new Vector3 (p [0], p [1], p [2]);
 				Step ();
 			}
 		} else if (w.Length == 2 && w [0] != "wait" && w [0] != "key") {
@@ -58,21 +59,22 @@ public static class Player
 		}
 	}
 
-	static bool Found (string name)
+	static GameObject Found (string name)
 	{
-		if (!GameObject.Find (name)) {
+		GameObject g = GameObject.Find (name);
+		if (!g) {
 			Console.WriteLine ("no active object named " + name);
 		}
-		return GameObject.Find (name);
+		return g;
 	}
 
 	// what a UI button's click does: the message, unless the button is locked
 	static void Click (string name, string message)
 	{
-		if (!Found (name)) {
+		GameObject g = Found (name);
+		if (!g) {
 			return;
 		}
-		GameObject g = GameObject.Find (name);
 		Button button = g.GetComponent<Button> ();
 		if (button && !button.interactable) {
 			Console.WriteLine (name + " is locked");
