@@ -59,6 +59,7 @@ namespace UnityEngine
 		// runs a frame of that many seconds; true when it ends by loading a level
 		public static bool Frame (float seconds)
 		{
+			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			down = pressed;
@@ -165,6 +166,8 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 
 		public static float deltaTime { get; internal set; }
+
+		public static float unscaledDeltaTime { get; internal set; }
 	}
 
 	public static class Application

@@ -111,8 +111,9 @@ public class JobTests
 		Play ("move Car(Clone) -10 0 20", "move Car(Clone) 10 0 20", "wait 0.1");
 		Assert.Equal ("Go to Park Area!", TextOf ("StudentsCount"));
 		Assert.Equal (Color.green, Find ("StudentsCount").GetComponent<Image> ().color);
-		Play ("key Escape");
+		Play ("GameSettings btn_Pause", "key Escape");
 		Assert.Equal (1, Application.loadedLevel);
+		Assert.False (AudioListener.pause);
 	}
 
 	[Fact]
@@ -128,7 +129,9 @@ public class JobTests
 	{
 		Start (2);
 		Play (CollectAll);
-		Play ("move Car(Clone) 0 0 60");
+		Play ("move Car(Clone) 0 0 60", "GameSettings btn_RestartGame");
+		Play (CollectAll);
+		Play ("wait 110", "move Car(Clone) 0 0 60");
 		Assert.NotNull (Find ("WinPanel"));
 		Assert.Null (Find ("HUD"));
 		Assert.True (Time.timeScale < 0.001f);
@@ -171,8 +174,8 @@ public class JobTests
 		}
 		Assert.Contains ("developer?id=examplestudio", Play ("GameSettings btn_MoreGames"));
 		GameObject settings = Find ("GameSettings");
-		Play ("GameSettings btn_RestartGame");
-		Assert.False (settings);
+		Play ("GameSettings btn_Pause", "GameSettings btn_RestartGame");
+		Assert.False (settings || AudioListener.pause);
 		Assert.Equal (2, Application.loadedLevel);
 		Play ("GameSettings btn_LevelMenu");
 		Assert.Equal (1, Application.loadedLevel);
@@ -226,5 +229,9 @@ public class JobTests
 		Play ("Popup Close");
 		Assert.Null (Find ("Popup"));
 		Assert.Equal (1, Time.timeScale);
+		Start (2);
+		Find ("Popup").GetComponent<DurationClose> ().Duration = true;
+		Play ("wait 6");
+		Assert.Null (Find ("Popup"));
 	}
 }

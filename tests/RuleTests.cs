@@ -19,16 +19,20 @@ public class RuleTests
 		Start (2);
 		Play ("Popup Close", "move Car(Clone) 0 0 60");
 		Assert.Null (Find ("WinPanel"));
+		Play (CollectAll);
+		Play ("move Car(Clone) 0 0 60");
+		Assert.NotNull (Find ("WinPanel"));
 	}
 
 	[Theory]
 	[InlineData (60, 3)]
-	[InlineData (93, 2)]
-	[InlineData (105, 1)]
-	[InlineData (115, 0)]
+	[InlineData (86, 2)]
+	[InlineData (98, 1)]
+	[InlineData (110, 0)]
 	public void StarsFollowTheTimeLeft (int seconds, int stars)
 	{
-		Start (2);
+		Start (1);
+		Play ("wait 100", "LevelButton1 GoLevel");
 		Play (CollectAll);
 		Play ("wait " + seconds, "move Car(Clone) 0 0 60");
 		Assert.NotNull (Find ("WinPanel"));
@@ -63,6 +67,7 @@ public class RuleTests
 		Assert.Null (Find ("GameOverPanel"));
 		Play ("wait 1");
 		Assert.NotNull (Find ("GameOverPanel"));
+		Assert.True (Time.timeScale < 0.001f);
 	}
 
 	[Fact]

@@ -42,9 +42,9 @@ public class CarParkingControl : MonoBehaviour
 				{
 					if(adPer)
 					{
-						adPer = false;
-
 						GS.fnc_LevelCompleted();
+
+						adPer = !GS.UI_GameWinPanel.activeInHierarchy;
 					}
 					
 				}

@@ -21,6 +21,7 @@ public class GameSettings : MonoBehaviour
 	
 	// Total Time
 	private float TotalTime;
+	float LevelTime;
 
 	GameObject Car;
 	int LevelNumber;
@@ -41,7 +42,7 @@ public class GameSettings : MonoBehaviour
 	{
 		GameObject StartPoint = GameObject.Find ("StartPoint");
 		
-		PlayerPrefs.SetString ("PlayerCar", PlayCars [0].name); // for easy test
+		if (!PlayerPrefs.HasKey ("PlayerCar")) PlayerPrefs.SetString ("PlayerCar", PlayCars [0].name); // for easy test
 		
 		// see select vehicle control in main menu (Select button)
 		if (!PlayerPrefs.HasKey ("PlayerCar")) {
@@ -69,7 +70,7 @@ public class GameSettings : MonoBehaviour
 		
 		LevelNumber = Application.loadedLevel - 1;
 		
-		TotalTime = 90 + (LevelNumber*30);
+		TotalTime = LevelTime = 90 + (LevelNumber*30);
 		
 		Time.timeScale = 1;
 		
@@ -102,6 +103,7 @@ public class GameSettings : MonoBehaviour
 	void Update ()
 	{
 		if (Input.GetKeyDown (KeyCode.Escape)) {
+			AudioListener.pause = false;
 			Application.LoadLevel(1);
 		}
 
@@ -109,8 +111,8 @@ public class GameSettings : MonoBehaviour
 			UI_TimeText.text = string.Empty + Math.Round (TotalTime - Time.time, 0);
 		}
 		
-		if (TotalTime - Time.time <= 0) {
-			UI_GameOverPanel.SetActive (true);
+		if (TotalTime - Time.time <= 0 && GUI_object.activeInHierarchy) {
+			fnc_LevelFailed ();
 			
 			Debug.Log ("GameOver.");
 		}
@@ -169,21 +171,22 @@ public class GameSettings : MonoBehaviour
 			GUI_object.SetActive (false);
 			LevelMenuControl ();
 			
+			int bestStars = PlayerPrefs.GetInt ("Level_" + LevelNumber + "_StarsCount");
 			PlayerPrefs.DeleteKey ("Level_" + LevelNumber + "_StarsCount");
 
 			float returnTime = TotalTime - Time.time;
 
-			if (returnTime > (TotalTime * 30)/100)
+			if (returnTime > (LevelTime * 30)/100)
 				{
 					print("Level_" + LevelNumber + "_StarsCount"+":3");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 3);
 				}
-				else if (((TotalTime * 25)/100) > returnTime && returnTime > ((TotalTime * 20)/100))
+				else if (((LevelTime * 30)/100) >= returnTime && returnTime > ((LevelTime * 20)/100))
 				{
 					print("Level_" + LevelNumber + "_StarsCount"+":2");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 2);
 				}
-				else if (((TotalTime * 15)/100) > returnTime && returnTime > ((TotalTime * 10)/100))
+				else if (((LevelTime * 20)/100) >= returnTime && returnTime > ((LevelTime * 10)/100))
 				{
 					print("Level_" + LevelNumber + "_StarsCount"+":1");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 1);
@@ -193,6 +196,7 @@ public class GameSettings : MonoBehaviour
 					print("Level_" + LevelNumber + "_StarsCount"+":0");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 0);
 				}
+			PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", Math.Max (bestStars, PlayerPrefs.GetInt ("Level_" + LevelNumber + "_StarsCount")));
 			
 			Time.timeScale = 0.00001f;
 			UI_GameWinPanel.SetActive (true);
@@ -245,6 +249,7 @@ public class GameSettings : MonoBehaviour
 	}
 
 	public void btn_RestartGame(){
+			AudioListener.pause = false;
 			Application.LoadLevel(Application.loadedLevel);
 	}
 

@@ -18,7 +18,7 @@ public class DurationClose : MonoBehaviour
 	{
 		if(Duration)
 		{	
-			if( (TempTime-Time.deltaTime) <= 0 && gameObject != null)
+			if( (TempTime-=Time.unscaledDeltaTime) <= 0 && gameObject != null)
 			{
 				gameObject.SetActive(false);
 			}
