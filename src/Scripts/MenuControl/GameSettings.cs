@@ -148,14 +148,13 @@ public class GameSettings : MonoBehaviour
 		{
 			Debug.Log("Yeni Oluşturuldu");
 			
-			PlayerPrefs.SetString("PlayedLevel", LevelNumber.ToString()+",");
+			PlayerPrefs.SetString("PlayedLevel", LevelNumber+",");
 		}else{
 			Debug.Log("asdasd");
 			if(PlayerPrefs.GetString("PlayedLevel").IndexOf(LevelNumber.ToString()) <0)
 			{
 				Debug.Log("Ustune eklendi: "+ PlayerPrefs.GetString("PlayedLevel"));
-				string playedLevel = PlayerPrefs.GetString("PlayedLevel");
-				PlayerPrefs.SetString("PlayedLevel", playedLevel+""+LevelNumber.ToString()+",");	
+				PlayerPrefs.SetString("PlayedLevel", PlayerPrefs.GetString("PlayedLevel")+LevelNumber+",");
 			}
 			
 		}
@@ -233,7 +232,6 @@ public class GameSettings : MonoBehaviour
 				Time.timeScale = 1;
 				GUI_object.SetActive (true);
 				UI_Pause.SetActive (false);
-				GUI_object.SetActive (true);
 				GameObject.Find ("AdChartboost").GetComponent<AdChartboost> ().removeBanner ();
 		}
 	

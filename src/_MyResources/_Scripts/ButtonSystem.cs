@@ -28,7 +28,7 @@ public class ButtonSystem : MonoBehaviour
 	void Start ()
 	{
 		// read level value
-		LevelCount = IntParseFast(GetComponentInChildren<Text>().text.ToString());
+		LevelCount = IntParseFast(GetComponentInChildren<Text>().text);
 
 		OpenStarsCount = ((LevelCount/6)*15)-2;
 
@@ -129,7 +129,7 @@ public class ButtonSystem : MonoBehaviour
 		
 		if (gameObject.activeInHierarchy) {
 
-			int tempLevel = IntParseFast(GetComponentInChildren<Text>().text.ToString());
+			int tempLevel = IntParseFast(GetComponentInChildren<Text>().text);
 
 			print ("tempLevel:" + tempLevel);
 			print ("nextLevel:" + nextLevel);

@@ -1,16 +1,16 @@
-using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class FollowWayPoints : MonoBehaviour {
 	public Transform WayPoints;
-	ArrayList WP;
+	List<Transform> WP;
 	public float speed;
 	private float step;
 	private int i=0;
 
 	void Awake ()
 	{
-		WP = new ArrayList ();
+		WP = new List<Transform> ();
 
 		foreach(Transform WP_child in WayPoints)
 		{
@@ -21,14 +21,14 @@ public class FollowWayPoints : MonoBehaviour {
 
 	void Update(){
 		step = speed * Time.deltaTime; // calculate distance to move
-		float distance = Vector3.Distance (transform.position, ((Transform)WP [i % WP.Count]).position);
+		float distance = Vector3.Distance (transform.position, WP [i % WP.Count].position);
 
 		if (distance == 0) {
 			i++;
 		}
-		gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, ((Transform)WP [i % WP.Count]).position, step);
+		gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, WP [i % WP.Count].position, step);
 
-		gameObject.transform.LookAt (((Transform)WP [i % WP.Count]).transform);
+		gameObject.transform.LookAt (WP [i % WP.Count]);
 
 	}
 }

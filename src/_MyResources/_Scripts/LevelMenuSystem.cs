@@ -111,11 +111,9 @@ public class LevelMenuSystem : MonoBehaviour
 		int ButtonCountIndex = (PageCount * LevelButtons.Length);
 		
 		foreach (Button obj in LevelButtons) {
-			int tempCount = myCount + ButtonCountIndex;
-
 			obj.gameObject.SetActive (true);
 			
-			obj.GetComponentInChildren<Text>().text = tempCount.ToString();
+			obj.GetComponentInChildren<Text>().text = (myCount + ButtonCountIndex).ToString();
 
 			myCount++;
 

@@ -48,7 +48,7 @@ public class MainMenuSystem : MonoBehaviour
 	
 	void Update ()
 	{
-		if (Input.GetKeyDown (KeyCode.Escape) == true) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Application.Quit();
 		}
 	}
