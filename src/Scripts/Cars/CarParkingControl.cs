@@ -7,7 +7,7 @@ public class CarParkingControl : MonoBehaviour
 	GameObject car;
 	int inBound = 0;
 	private GameSettings GS;
-	private bool adPer = true;
+	private bool playing = true;
 	
 	void Awake ()
 	{
@@ -40,11 +40,11 @@ public class CarParkingControl : MonoBehaviour
 				carSpeed = car.rigidbody.velocity.magnitude * 3.6f;
 				if(carSpeed < 5.0f)
 				{
-					if(adPer)
+					if(playing)
 					{
 						GS.fnc_LevelCompleted();
 
-						adPer = !GS.UI_GameWinPanel.activeInHierarchy;
+						playing = !GS.UI_GameWinPanel.activeInHierarchy;
 					}
 					
 				}

@@ -5,7 +5,7 @@ public class CrashControl : MonoBehaviour {
 		// Game Settings Object
 		private GameSettings GS;
 		public AudioClip impact;
-		private bool adPer = true;
+		private bool playing = true;
 
 		void Awake(){
 				GS = GameObject.Find ("GameSettings").GetComponent<GameSettings> ();
@@ -14,9 +14,9 @@ public class CrashControl : MonoBehaviour {
 		void OnCollisionEnter (Collision other) {
 				if(other.gameObject.tag == "crashedItem"){
 						audio.PlayOneShot(impact, 0.7F);
-						if(adPer)
+						if(playing)
 						{
-							adPer = false;
+							playing = false;
 				GS.fnc_LevelFailed ();
 						}
 				}

@@ -128,10 +128,10 @@ public class GameSettings : MonoBehaviour
 	}
 	
 	// Load Levels
-	IEnumerator coLoadLevel (int levelName, float delay)
+	IEnumerator coLoadLevel (int level, float delay)
 	{
 		yield return new WaitForSeconds (delay);
-		Application.LoadLevel (levelName);
+		Application.LoadLevel (level);
 	}
 	
 	
@@ -173,19 +173,19 @@ public class GameSettings : MonoBehaviour
 			int bestStars = PlayerPrefs.GetInt ("Level_" + LevelNumber + "_StarsCount");
 			PlayerPrefs.DeleteKey ("Level_" + LevelNumber + "_StarsCount");
 
-			float returnTime = TotalTime - Time.time;
+			float timeLeft = TotalTime - Time.time;
 
-			if (returnTime > (LevelTime * 30)/100)
+			if (timeLeft > (LevelTime * 30)/100)
 				{
 					print("Level_" + LevelNumber + "_StarsCount"+":3");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 3);
 				}
-				else if (((LevelTime * 30)/100) >= returnTime && returnTime > ((LevelTime * 20)/100))
+				else if (((LevelTime * 30)/100) >= timeLeft && timeLeft > ((LevelTime * 20)/100))
 				{
 					print("Level_" + LevelNumber + "_StarsCount"+":2");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 2);
 				}
-				else if (((LevelTime * 20)/100) >= returnTime && returnTime > ((LevelTime * 10)/100))
+				else if (((LevelTime * 20)/100) >= timeLeft && timeLeft > ((LevelTime * 10)/100))
 				{
 					print("Level_" + LevelNumber + "_StarsCount"+":1");
 					PlayerPrefs.SetInt ("Level_" + LevelNumber + "_StarsCount", 1);
@@ -278,9 +278,9 @@ public class GameSettings : MonoBehaviour
 			Application.OpenURL("https://play.google.com/store/apps/developer?id=examplestudio");
 	}
 	
-	private void RandAdShow(int tempNum)
+	private void RandAdShow(int adNumber)
 	{
-		if ((RandNum % 10) == tempNum) {
+		if ((RandNum % 10) == adNumber) {
 			GameObject.Find("AdChartboost").GetComponent<AdChartboost>().Play();
 		}
 	}

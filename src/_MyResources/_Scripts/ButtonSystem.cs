@@ -13,7 +13,7 @@ public class ButtonSystem : MonoBehaviour
 	public AudioClip audioClip;
 	public GameObject Popup;
 
-	private int LevelCount;
+	private int LevelNumber;
 
 	public Image[] Stars;
 
@@ -28,9 +28,9 @@ public class ButtonSystem : MonoBehaviour
 	void Start ()
 	{
 		// read level value
-		LevelCount = IntParseFast(GetComponentInChildren<Text>().text);
+		LevelNumber = IntParseFast(GetComponentInChildren<Text>().text);
 
-		OpenStarsCount = ((LevelCount/6)*15)-2;
+		OpenStarsCount = ((LevelNumber/6)*15)-2;
 
 		// Initialize level value
 		LevelValueInit();
@@ -59,7 +59,7 @@ public class ButtonSystem : MonoBehaviour
 		}
 		else
 		{
-			switch(PlayerPrefs.GetInt(ID_LMS_PRE_SCENE_TAG+LevelCount+"_StarsCount"))
+			switch(PlayerPrefs.GetInt(ID_LMS_PRE_SCENE_TAG+LevelNumber+"_StarsCount"))
 			{
 			case 1:
 				FillStars(1);
@@ -95,7 +95,7 @@ public class ButtonSystem : MonoBehaviour
 		audio.PlayOneShot(audioClip);
 		if(!audio.isPlaying)
 		{
-			Application.LoadLevel(ID_LMS_PRE_SCENE_TAG+LevelCount);
+			Application.LoadLevel(ID_LMS_PRE_SCENE_TAG+LevelNumber);
 		}
 	}
 

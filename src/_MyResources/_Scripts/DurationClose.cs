@@ -4,12 +4,12 @@ using UnityEngine;
 public class DurationClose : MonoBehaviour
 {
 	public bool Duration = false;
-	float TempTime;
+	float TimeLeft;
 	public float WaitTime=5;
 	
 	public void Start ()
 	{
-		TempTime = Time.deltaTime + WaitTime;
+		TimeLeft = Time.deltaTime + WaitTime;
 		
 		Time.timeScale = 0.00001f;
 	}
@@ -18,7 +18,7 @@ public class DurationClose : MonoBehaviour
 	{
 		if(Duration)
 		{	
-			if( (TempTime-=Time.unscaledDeltaTime) <= 0 && gameObject != null)
+			if( (TimeLeft-=Time.unscaledDeltaTime) <= 0 && gameObject != null)
 			{
 				gameObject.SetActive(false);
 			}

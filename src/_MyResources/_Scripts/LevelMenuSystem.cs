@@ -127,16 +127,16 @@ public class LevelMenuSystem : MonoBehaviour
 	public void btn_Left ()
 	{
 		audio.PlayOneShot(audioClip);
-		int returnPanelPage = CurrentPanelPage - 1;
+		int newPanelPage = CurrentPanelPage - 1;
 		
-		if (returnPanelPage >= 0) {
-			int totalButton = TotalLevelCount - (returnPanelPage * LevelButtons.Length);
+		if (newPanelPage >= 0) {
+			int totalButton = TotalLevelCount - (newPanelPage * LevelButtons.Length);
 			if (totalButton >= LevelButtons.Length) {
-				ShowButtons (LevelButtons.Length, returnPanelPage);
-				CurrentPanelPage = returnPanelPage;
+				ShowButtons (LevelButtons.Length, newPanelPage);
+				CurrentPanelPage = newPanelPage;
 			} else {
-				ShowButtons (totalButton, returnPanelPage);
-				CurrentPanelPage = returnPanelPage;
+				ShowButtons (totalButton, newPanelPage);
+				CurrentPanelPage = newPanelPage;
 			}
 		}
 	}
@@ -145,17 +145,17 @@ public class LevelMenuSystem : MonoBehaviour
 	public void btn_Right ()
 	{
 		audio.PlayOneShot(audioClip);
-		int returnPanelPage = CurrentPanelPage + 1;
+		int newPanelPage = CurrentPanelPage + 1;
 		
-		if (returnPanelPage <= PanelPageCount) {
-			int totalButton = TotalLevelCount - (returnPanelPage * LevelButtons.Length);
+		if (newPanelPage <= PanelPageCount) {
+			int totalButton = TotalLevelCount - (newPanelPage * LevelButtons.Length);
 			
 			if (totalButton >= LevelButtons.Length) {
-				ShowButtons (LevelButtons.Length, returnPanelPage);
-				CurrentPanelPage = returnPanelPage;
+				ShowButtons (LevelButtons.Length, newPanelPage);
+				CurrentPanelPage = newPanelPage;
 			} else {
-				ShowButtons (totalButton, returnPanelPage);
-				CurrentPanelPage = returnPanelPage;
+				ShowButtons (totalButton, newPanelPage);
+				CurrentPanelPage = newPanelPage;
 			}
 		}
 	}

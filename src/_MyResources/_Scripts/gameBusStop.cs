@@ -6,7 +6,7 @@ public class gameBusStop : MonoBehaviour {
 		public bool firstStop, secondStop;
 		public GameObject cars;
 		public GameObject ParentGameObj;
-		int count;
+		int stopIndex;
 		public GameObject [] _gui;
 		public GameObject [] _anim;
 		public bool isStartAnim = false;
@@ -25,7 +25,7 @@ public class gameBusStop : MonoBehaviour {
 				}
 						
 				if(isStartAnim){
-						if(!_anim[count].animation.isPlaying){
+						if(!_anim[stopIndex].animation.isPlaying){
 								StopAnim();
 								cars.rigidbody.constraints = RigidbodyConstraints.None;
 						}
@@ -36,31 +36,31 @@ public class gameBusStop : MonoBehaviour {
 		public void StartAnim(){
 
 				if(firstStop && !secondStop){
-						count = 0;	
+						stopIndex = 0;	
 				}else if(secondStop){
-						count = 1;
+						stopIndex = 1;
 				}
 
 				for(int i = 0; i < _gui.Length; i++){
 						_gui[i].SetActive(false);
 				}
-				_anim[count].SetActive(true);
+				_anim[stopIndex].SetActive(true);
 				isStartAnim = true;
 				cars.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
 		}
 
 		public void StopAnim(){
 				if(firstStop && !secondStop){
-						count = 0;	
+						stopIndex = 0;	
 				}else if(secondStop){
-						count = 1;
+						stopIndex = 1;
 				}
 
 				for(int i = 0; i < _gui.Length; i++){
 						_gui[i].SetActive(true);
 				}
 				
-				_anim[count].SetActive(false);
+				_anim[stopIndex].SetActive(false);
 				Destroy(ParentGameObj);
 		}
 		
