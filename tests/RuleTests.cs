@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
-using static JobTests;
+using static PlayTests;
 
-// The rules and error paths that the jobs rest on.
+// The rules and error paths that play rests on.
 public class RuleTests
 {
 	[Fact]

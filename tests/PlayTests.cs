@@ -7,8 +7,8 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// One test a job of JOBS.md, played with the example's scenes and commands.
-public class JobTests
+// What a player does, played with the example's scenes and commands.
+public class PlayTests
 {
 	internal static readonly string[] CollectAll = { "Popup Close", "move Car(Clone) -10 0 20", "move Car(Clone) 0 0 20", "move Car(Clone) 10 0 20" };
 
